@@ -146,6 +146,21 @@ public class GameTests
     }
 
     [Fact]
+    public void WhenTheClockRunsOutThePlayerDiesTheScreenFadesAndMenuLoads()
+    {
+        Land();
+        Play("left down 1.1");
+        // Round the enemy, across its aim, a tenth of a second a line.
+        var lap = new[] { ("down", 31), ("right down", 22), ("right", 31), ("right up", 22), ("up", 31), ("left up", 22), ("left", 31), ("left down", 22) };
+        foreach (var (keys, tenths) in Enumerable.Repeat(lap, 4).SelectMany(l => l))
+            for (int i = 0; i < tenths && Gm.seconds > 0; i++) Play(keys + " 0.1");
+        Assert.True(Gm.gameover && Gm.Player.GetComponent<Animator>().bools["death"]);
+        Play("1");
+        Assert.True(Gm.Fade.GetComponent<Image>().color.a > 0);
+        Assert.Equal("Menu", Play("1.1"));
+    }
+
+    [Fact]
     public void PauseStopsTheClockAndMenuLeaves()
     {
         Land();

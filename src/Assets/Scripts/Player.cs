@@ -39,6 +39,7 @@ public class Player : Soul
         if (GameManager.Instance.seconds <= 0)
         {
             move = false;
+            GameManager.Instance.gameover = true;
             GameManager.Instance.life = 0;
             GameManager.Instance.audios.PlayOneShot(GameManager.Instance.clips[0]);
             GetComponent<Animator>().SetBool("death", true);
