@@ -161,7 +161,7 @@ public class GameTests
     }
 
     [Fact]
-    public void PauseStopsTheClockAndMenuLeaves()
+    public void PauseStopsTheClockAndMenuLeavesForAGameThatRuns()
     {
         Land();
         Play("space 0.1", "click pause");
@@ -174,5 +174,7 @@ public class GameTests
         Assert.True(Gm.seconds < seconds);
         Play("click pause");
         Assert.Equal("Menu", Play("click menu"));
+        Assert.Equal("Select", Play("click play"));
+        Assert.StartsWith("Game", Play("4"));
     }
 }
