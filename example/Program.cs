@@ -154,8 +154,9 @@ public static class Host
         Collider(gm.Player, 0.5f);
         player.tree = Make("tree", prefabs);
         Sprite(player.tree, "Objects");
-        player.tree.AddComponent<Tree>().plants = Enumerable.Range(0, 5).Select(i => Make("plant" + i, player.tree)).ToArray();
-        foreach (var plant in player.tree.GetComponent<Tree>().plants) plant.transform.localScale = new Vector3(1, 0.1f, 1);
+        var tree = player.tree.AddComponent<Tree>();
+        tree.plants = Enumerable.Range(0, 5).Select(i => Make("plant" + i, player.tree)).ToArray();
+        foreach (var plant in tree.plants) plant.transform.localScale = new Vector3(1, 0.1f, 1);
         player.locals = new GameObject[3];
         player.colliders = new GameObject[3];
         for (int i = 0; i < 3; i++)
