@@ -155,7 +155,7 @@ public class GameTests
         foreach (var (keys, tenths) in Enumerable.Repeat(lap, 4).SelectMany(l => l))
             for (int i = 0; i < tenths && Gm.seconds > 0; i++) Play(keys + " 0.1");
         Assert.True(Gm.gameover && Gm.Player.GetComponent<Animator>().bools["death"]);
-        Play("1");
+        Assert.DoesNotContain("death", Play("1"));
         Assert.True(Gm.Fade.GetComponent<Image>().color.a > 0);
         Assert.Equal("Menu", Play("1.1"));
     }
@@ -167,8 +167,9 @@ public class GameTests
         Play("space 0.1", "click pause");
         Assert.True(Shown("pause panel"));
         var seconds = Gm.seconds;
-        Play("1");
+        Play("space 1");
         Assert.Equal(seconds, Gm.seconds);
+        Assert.True(Shown("pause panel"));
         Play("click pause", "1");
         Assert.False(Shown("pause panel"));
         Assert.True(Gm.seconds < seconds);

@@ -139,7 +139,7 @@ public class GameManager : MonoBehaviour
 
         if (Input.anyKey)
         {
-            if (Time.timeScale != 1)
+            if (Time.timeScale != 1 && !isPause)
             {
                 Time.timeScale = 1;
                 Instance.containerTutorial.SetActive(false);

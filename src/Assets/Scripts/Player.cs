@@ -36,7 +36,7 @@ public class Player : Soul
             colect.transform.position = (Vector2)Vector2.Lerp(new Vector2(colect.transform.position.x, colect.transform.position.y), new Vector2(transform.position.x, transform.position.y), speed * Time.deltaTime);
         }
 
-        if (GameManager.Instance.seconds <= 0)
+        if (GameManager.Instance.seconds <= 0 && !GameManager.Instance.gameover)
         {
             move = false;
             GameManager.Instance.gameover = true;
