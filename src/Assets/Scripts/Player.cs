@@ -33,7 +33,7 @@ public class Player : Soul
 
         if (colect != null || seed)
         {
-            colect.transform.position = (Vector2)Vector2.Lerp(new Vector2(colect.transform.position.x, colect.transform.position.y), new Vector2(transform.position.x, transform.position.y), speed * Time.deltaTime);
+            colect.transform.position = Vector2.Lerp(new Vector2(colect.transform.position.x, colect.transform.position.y), new Vector2(transform.position.x, transform.position.y), speed * Time.deltaTime);
         }
 
         if (GameManager.Instance.seconds <= 0 && !GameManager.Instance.gameover)
@@ -151,7 +151,7 @@ public class Player : Soul
                     }
 
                     GameObject tr = Instantiate(tree);
-                    tr.transform.position = (Vector2)new Vector2(transform.position.x, transform.position.y);
+                    tr.transform.position = new Vector2(transform.position.x, transform.position.y);
                     GameManager.Instance.seeds += 1;
                     Destroy(colect.gameObject);
                 }
