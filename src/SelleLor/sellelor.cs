@@ -7,7 +7,7 @@ namespace SelleLor
         public static int Rand(float percent)
         {
             int num = RandomGen.Next(100);
-            if (((float)num) <= percent)
+            if (num <= percent)
             {
                 return 1;
             }
