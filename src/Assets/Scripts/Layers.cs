@@ -7,13 +7,11 @@ public class Layers : MonoBehaviour
 
     public void Layer()
     {
-        SpriteRenderer[] array = FindObjectsOfType<SpriteRenderer>();
-
-        foreach (SpriteRenderer obj in array)
+        foreach (SpriteRenderer spriteRenderer in FindObjectsOfType<SpriteRenderer>())
         {
-            if (obj.sortingLayerName == "Objects")
+            if (spriteRenderer.sortingLayerName == "Objects")
             {
-                obj.sortingOrder = (int)(obj.transform.position.y * -100);
+                spriteRenderer.sortingOrder = (int)(spriteRenderer.transform.position.y * -100);
             }
         }
     }
