@@ -5,8 +5,7 @@ public class Tool : MonoBehaviour
     public Sprite[] garbage;
     void Start()
     {
-        int Index = Random.Range(0, garbage.Length);
-        GetComponent<SpriteRenderer>().sprite = garbage[Index];
+        GetComponent<SpriteRenderer>().sprite = garbage[Random.Range(0, garbage.Length)];
     }
 
 }
