@@ -6,8 +6,7 @@ namespace SelleLor
         private static Random RandomGen = new Random();
         public static int Rand(float percent)
         {
-            int num = RandomGen.Next(100);
-            if (num <= percent)
+            if (RandomGen.Next(100) <= percent)
             {
                 return 1;
             }
